@@ -359,7 +359,7 @@ namespace E_token
                     }
                     else
                     {
-                        WebView webView2 = objAct.FindViewById<WebView>(Resource.Id.webviewEtoken);
+                        WebView webView2 = objAct.FindViewById<WebView>(Resource.Id.wv_subWebView);
                         webView2.EvaluateJavascript(ScriptToRun, null);
                     }
                         
@@ -553,6 +553,8 @@ namespace E_token
             notificationManager.Notify(0, notification.Build());
         }
     }
+    [Service]
+    [IntentFilter(new[] { "com.google.firebase.INSTANCE_ID_EVENT" })]
     class MyFirebaseIdService : FirebaseInstanceIdService
     {
         public override void OnTokenRefresh()
