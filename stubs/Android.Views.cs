@@ -112,7 +112,7 @@ namespace Android.Support.Design.Widget
             var menu = new BottomNavigationMenuView();
             string file = element.Attributes().First(a => a.Name.LocalName == "menu").Value.Substring(1) + ".xml";
             foreach (XElement item in XElement.Load(Launcher.FilePath("Resources", file)).Elements("item"))
-                menu.Children.Add(new BottomNavigationItemView { ItemData = new MenuItem { ItemId = Launcher.Id("Id", ((string)item.Attribute(Launcher.A + "id")).Split('/')[1]) } });
+                menu.Children.Add(new BottomNavigationItemView { ItemData = new MenuItem { ItemId = Launcher.IdOf(item) } });
             Children.Add(menu);
         }
     }

@@ -84,14 +84,14 @@ public static class Launcher
         Type type = typeof(View).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && t.IsSubclassOf(typeof(View))) ?? typeof(View);
         var view = (View)Activator.CreateInstance(type);
         view.Context = activity;
-        string id = (string)element.Attribute(A + "id");
-        if (id != null) view.Id = Id("Id", id.Split('/')[1]);
+        view.Id = IdOf(element);
         view.Inflate(element);
         return view;
     }
 
     internal static string FilePath(params string[] parts) => Path.Combine([AppContext.BaseDirectory, .. parts]);
     internal static XElement Manifest => XElement.Load(FilePath("Properties", "AndroidManifest.xml"));
+    internal static int IdOf(XElement element) => element.Attribute(A + "id") is XAttribute id ? Id("Id", id.Value.Split('/')[1]) : 0;
     internal static int Id(string kind, string name) => (int)Resources(kind).GetField(name).GetValue(null);
     internal static string Name(string kind, int id) => Resources(kind).GetFields().First(f => (int)f.GetValue(null) == id).Name;
     static Type Resources(string kind) => app.GetTypes().First(t => t.Name == kind && t.DeclaringType?.Name == "Resource");
