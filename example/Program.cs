@@ -25,7 +25,7 @@ while ((line = Console.ReadLine()) != null)
                 case "js": string[] call = rest.Split(' ', 2); Console.WriteLine("=> " + Launcher.Page.Call("EtokenApp", call[0], call.Length > 1 ? call[1].Split('|') : [])); break;
                 case "link": Launcher.Page.Tap(rest); break;
                 case "press": Launcher.Dialog.Press(rest); break;
-                case "push": string[] message = rest.Split('|'); FirebaseMessaging.Instance.Send(message[0], message[1], message[2]); break;
+                case "push": string[] message = rest.Split('|'); FirebaseMessaging.Instance.Send(message[0], message.ElementAtOrDefault(1), message.ElementAtOrDefault(2)); break;
                 default: Console.WriteLine("unknown command: " + words[0]); break;
             }
         }

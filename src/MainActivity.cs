@@ -279,8 +279,9 @@ namespace E_token
             ((Activity)context).RunOnUiThread(() =>
             {
                 InputMethodManager imm = (InputMethodManager)context.GetSystemService(Context.InputMethodService);
-                View view = ((SubActivity)context).CurrentFocus;
-                imm.HideSoftInputFromWindow(view.WindowToken, 0);
+                View view = ((Activity)context).CurrentFocus;
+                if (view != null)
+                    imm.HideSoftInputFromWindow(view.WindowToken, 0);
             });
             return true;
         }
@@ -305,7 +306,7 @@ namespace E_token
             Activity objAct = (Activity)context;
             objAct.RunOnUiThread(() =>
             {
-                WebView webView = objAct.FindViewById<WebView>(Resource.Id.webview);
+                WebView webView = objAct.FindViewById<WebView>(objAct is SubActivity ? Resource.Id.wv_subWebView : Resource.Id.webview);
                 webView.LoadUrl(Url);
 
             });
@@ -525,7 +526,8 @@ namespace E_token
         public override void OnMessageReceived(RemoteMessage message)
         {
             base.OnMessageReceived(message);
-            ShowNotification(message.GetNotification().Title, message.GetNotification().Body);
+            if (message.GetNotification() != null)
+                ShowNotification(message.GetNotification().Title, message.GetNotification().Body);
         }
 
     

@@ -38,7 +38,7 @@ namespace Firebase.Messaging
 
         public void SubscribeToTopic(string topic) { lock (topics) topics.Add(topic); }
 
-        // A message that the server sends to a topic.
+        // A message that the server sends to a topic; with no title it carries data alone.
         public void Send(string topic, string title, string body)
         {
             lock (topics) if (!topics.Contains(topic)) return;
@@ -58,6 +58,6 @@ namespace Firebase.Messaging
             public string Title, Body;
         }
 
-        public Notification GetNotification() => new Notification { Title = title, Body = body };
+        public Notification GetNotification() => title == null ? null : new Notification { Title = title, Body = body };
     }
 }

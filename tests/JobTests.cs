@@ -151,6 +151,9 @@ public class JobTests
         Ui(() => Web.GoBack());
         Assert.Equal(bundled, Js("Redirect", url));
         Assert.Equal(bundled ? url : Www + "Home.html", Web.Url);
+        Js("ShowActivity", Www + "HealthCare.html", "", "T");
+        Assert.Equal(bundled, Js("Redirect", url));
+        Assert.Equal(bundled ? url : Www + "HealthCare.html", Launcher.Page.Url);
     }
 
     [Fact]
@@ -204,13 +207,14 @@ public class JobTests
     }
 
     [Fact]
-    public void HideKeyBoardOnSubScreen()
+    public void HideKeyBoardOnEitherScreen()
     {
         Start();
+        Assert.Equal(true, Js("HideKeyBoard"));
         Js("ShowActivity", Www + "HealthCare.html", "", "Sub");
         Assert.Equal(true, Js("HideKeyBoard"));
         Assert.False(InputMethodManager.Shown);
-        Assert.True(Saw("keyboard hidden"));
+        Assert.Equal(2, Count("keyboard hidden"));
     }
 
     [Fact]
@@ -247,6 +251,7 @@ public class JobTests
         Assert.True(Saw("D/TAG: Token received"));
         Assert.Equal(sdk >= 26, Notifications.Channels.ContainsKey("High"));
         Ui(() => FirebaseMessaging.Instance.Send("other", "A", "B"));
+        Ui(() => FirebaseMessaging.Instance.Send("news", null, null));
         Assert.Empty(Notifications.Posted);
         Ui(() => FirebaseMessaging.Instance.Send("news", "Hello", "World"));
         var shown = Notifications.Posted[0];
