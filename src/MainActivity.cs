@@ -85,11 +85,11 @@ namespace E_token
             NotificationManager manager = NotificationManager.FromContext(this);
             if ((int)Build.VERSION.SdkInt >= 26)
             {
-                var channelNavigation = new NotificationChannel("High", "Urgent", NotificationImportance.High);
-                channelNavigation.EnableVibration(true);
+                var channel = new NotificationChannel("High", "Urgent", NotificationImportance.High);
+                channel.EnableVibration(true);
                 
-                channelNavigation.LockscreenVisibility = NotificationVisibility.Public;
-                manager.CreateNotificationChannel(channelNavigation);
+                channel.LockscreenVisibility = NotificationVisibility.Public;
+                manager.CreateNotificationChannel(channel);
                 
             }
         }
@@ -124,47 +124,47 @@ namespace E_token
         }
         void btmNav_ItemSelected(object Sender, BottomNavigationView.NavigationItemSelectedEventArgs e)
         {
-            WebView webView2 = FindViewById<WebView>(Resource.Id.webview);
+            WebView webView = FindViewById<WebView>(Resource.Id.webview);
             switch (e.Item.ItemId)
             {
                 case Resource.Id.navigation_home:
                     if (TabIndex != 1)
                     {
                         TabIndex = 1;
-                        webView2.ClearHistory();
-                        webView2.LoadUrl("file:///android_asset/www/Home.html");
+                        webView.ClearHistory();
+                        webView.LoadUrl("file:///android_asset/www/Home.html");
                     }
                     break;
                 case Resource.Id.navigation_healthcare:
                     if (TabIndex != 2)
                     {
                         TabIndex = 2;
-                        webView2.ClearHistory();
-                        webView2.LoadUrl("file:///android_asset/www/HealthCare.html");
+                        webView.ClearHistory();
+                        webView.LoadUrl("file:///android_asset/www/HealthCare.html");
                     }
                     break;
                 case Resource.Id.navigation_token:
                     if (TabIndex != 3)
                     {
                         TabIndex = 3;
-                        webView2.ClearHistory();
-                        webView2.LoadUrl("file:///android_asset/www/book_token.html");
+                        webView.ClearHistory();
+                        webView.LoadUrl("file:///android_asset/www/book_token.html");
                     }
                     break;
                 case Resource.Id.navigation_call:
                     if (TabIndex != 4)
                     {
                         TabIndex = 4;
-                        webView2.ClearHistory();
-                        webView2.LoadUrl("file:///android_asset/www/token_list.html");
+                        webView.ClearHistory();
+                        webView.LoadUrl("file:///android_asset/www/token_list.html");
                     }
                     break;
                 case Resource.Id.navigation_account:
                     if (TabIndex != 5)
                     {
                         TabIndex = 5;
-                        webView2.ClearHistory();
-                        webView2.LoadUrl("file:///android_asset/www/MyAccount.html");
+                        webView.ClearHistory();
+                        webView.LoadUrl("file:///android_asset/www/MyAccount.html");
                     }
                     break;
             }
@@ -355,13 +355,13 @@ namespace E_token
                 {
                     if (ActivityId == "M")
                     {
-                        WebView webView1 = objAct.FindViewById<WebView>(Resource.Id.webview);
-                        webView1.EvaluateJavascript(ScriptToRun, null);
+                        WebView webView = objAct.FindViewById<WebView>(Resource.Id.webview);
+                        webView.EvaluateJavascript(ScriptToRun, null);
                     }
                     else
                     {
-                        WebView webView2 = objAct.FindViewById<WebView>(Resource.Id.wv_subWebView);
-                        webView2.EvaluateJavascript(ScriptToRun, null);
+                        WebView webView = objAct.FindViewById<WebView>(Resource.Id.wv_subWebView);
+                        webView.EvaluateJavascript(ScriptToRun, null);
                     }
                         
                 });
