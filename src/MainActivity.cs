@@ -34,7 +34,7 @@ namespace E_token
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            if ((int)Build.VERSION.SdkInt >= 26)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 Window.DecorView.ImportantForAutofill = ImportantForAutofill.NoExcludeDescendants;
             }
@@ -83,9 +83,9 @@ namespace E_token
         public void CreateNotificationChannel()
         {
             NotificationManager manager = NotificationManager.FromContext(this);
-            if ((int)Build.VERSION.SdkInt >= 26)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
-                var channel = new NotificationChannel("High", "Urgent", NotificationImportance.High);
+                var channel = new NotificationChannel(Notification.URGENT_CHANNEL, Notification.CHANNEL_NAME, NotificationImportance.High);
                 channel.EnableVibration(true);
                 
                 channel.LockscreenVisibility = NotificationVisibility.Public;

@@ -24,7 +24,7 @@ namespace E_token
             wvWebview.Settings.JavaScriptEnabled = true;
 
             // make sure autofill is disabled, to prevent random native crash
-            if ((int)Build.VERSION.SdkInt >= 26)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 this.Window.DecorView.ImportantForAutofill = ImportantForAutofill.NoExcludeDescendants;
             }

@@ -23,7 +23,7 @@ namespace Android.OS
 
     public interface IBinder { }
 
-    public enum BuildVersionCodes { }
+    public enum BuildVersionCodes { O = 26 }
 
     public static class Build
     {
