@@ -145,7 +145,7 @@ public class NotificationManager
 
     public void Notify(int id, Notification notification)
     {
-        if ((int)Build.VERSION.SdkInt >= 26 && !Channels.ContainsKey(notification.ChannelId)) return;
+        if (Build.VERSION.SdkInt >= BuildVersionCodes.O && !Channels.ContainsKey(notification.ChannelId)) return;
         Posted[id] = notification;
         Launcher.Show($"notification: {notification.Title} | {notification.Text} (channel {notification.ChannelId}, opens {notification.ContentIntent?.Intent.Component.Name})");
     }
